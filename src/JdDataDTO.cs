@@ -1,0 +1,38 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+
+namespace obrifen.core
+{
+    public class JdDataDTO
+    {
+        public TkChannelEnum channel { get; set; }
+        public LinkTypeEnum link_type { get; set; }
+        public ChannelTypeEnum channel_type { get; set; } = ChannelTypeEnum.none;
+
+        public string accountName { get; set; } = string.Empty;
+
+        public bool success { get; set; } = true;
+        public string message { get; set; } = string.Empty;
+        public string reason { get; set; } = string.Empty;
+        public string content { get; set; } = string.Empty;
+        public string taoToken { get; set; } = string.Empty;
+
+        public string rawContent { get; set; } = string.Empty;
+        public string rawContent2 { get; set; } = string.Empty;
+        public string ip { get; set; } = string.Empty;
+        public string oaid { get; set; } = string.Empty;
+
+        public string itemId { get; set; } = string.Empty;
+        public string itemName { get; set; } = string.Empty;
+        public decimal couponAmount { get; set; } = 0;
+        public decimal promotionPrice { get; set; } = 0;
+
+        public string pic { get; set; } = string.Empty;
+        public string shortLinkurl { get; set; } = string.Empty;
+        public string deeplink_url { get; set; } = string.Empty;
+        public string title { get; set; } = string.Empty;
+        public int elapsedTime { get; set; } = 0;
+
+        public DateTime create_time { get; set; } = DateTime.Now;
+    }
+}

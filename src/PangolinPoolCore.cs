@@ -1,0 +1,85 @@
+using dodohold.core;
+using dodohold.core.DBContext;
+using obrifen.core.Cookies;
+
+namespace obrifen.core;
+
+/// <summary>
+/// 穿山甲账号池
+/// </summary>
+public class PangolinPoolCore
+{
+    /// <summary>
+    /// 静态化
+    /// </summary>
+    private static IEnumerable<PangolinDTO>? _cached = null;
+
+    /// <summary>
+    /// 锁对象
+    /// </summary>
+    private static readonly object _lockObj = new object();
+
+    /// <summary>
+    /// 从账号池中抽取一条记录
+    /// </summary>
+    /// <returns></returns>
+    public static PangolinDTO? GetOne()
+    {
+        var list = List();
+        if (!list.Any()) return null;
+        // 随机获一个
+        return list.OrderBy(l => Guid.NewGuid()).FirstOrDefault();
+    }
+
+    /// <summary>
+    /// 账号池中的数据
+    /// </summary>
+    /// <returns></returns>
+    public static IEnumerable<PangolinDTO>? List(bool force = false)
+    {
+        if (!force && _cached != null) return _cached;
+        string cacheKey = $"cache:pangolin_pool";
+        var list = RedisHelper.Get<IEnumerable<PangolinDTO>>(cacheKey);
+        if (force || list == null)
+        {
+            lock (_lockObj)
+            {
+                list = new Table("pangolin_pool")
+                   .Where("status=@status", new { status = 1 })
+                   .Select<PangolinDTO>();
+                if (list == null) return null;
+                RedisHelper.Set(cacheKey, list, 60 * 60 * 24 * 30);
+            }
+        }
+        _cached = list;
+        return list;
+    }
+
+    public static void Refresh()
+    {
+        _cached = null;
+        List(true);
+    }
+
+    public static void Disabled(string name)
+    {
+        string cacheKey = $"cache:pangolin_pool:{name}:disabled";
+        long num = RedisHelper.IncrBy(cacheKey);
+        RedisHelper.Expire(cacheKey, 10);
+        if (num > 1) return;
+        new Table("pangolin_pool")
+            .Add("status", 0)
+            .Where("name=@name", new { name })
+            .Update();
+        // 刷新账号缓存
+        List(true);
+        // 推送消息
+        var notifyMess = new NifyMessage
+        {
+            message = "【穿山甲:" + name + "】调用异常",
+            priority = NifyMessagePriority.High, //消息优先级
+            tags = ["red_circle"],
+        };
+        NotifyCore.Notify(notifyMess);
+    }
+}
