@@ -1,6 +1,5 @@
 using dodohold.core;
 using dodohold.core.DBContext;
-using obrifen.core.Cookies;
 
 namespace obrifen.core;
 

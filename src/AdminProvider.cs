@@ -1,0 +1,11 @@
+using dodohold.core;
+
+namespace obrifen.core;
+
+/// <summary>
+/// token 与 Tokens:Admin 相同的请求通过
+/// </summary>
+public class AdminProvider : IAuthorizationProvider
+{
+    public bool Authorize(HttpContext context) => context.Request.Headers["token"] == AppSettings.Get("Tokens:Admin");
+}

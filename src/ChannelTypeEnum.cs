@@ -1,0 +1,6 @@
+namespace obrifen.core;
+
+public enum ChannelTypeEnum
+{
+    none,
+}

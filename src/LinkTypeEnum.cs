@@ -1,0 +1,8 @@
+namespace obrifen.core;
+
+public enum LinkTypeEnum
+{
+    none,
+    url,
+    token,
+}

@@ -1,0 +1,10 @@
+namespace obrifen.core;
+
+/// <summary>
+/// 推送消息优先级
+/// </summary>
+public enum NifyMessagePriority
+{
+    High = 4,
+    critical = 5,
+}

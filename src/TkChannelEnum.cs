@@ -1,0 +1,10 @@
+namespace obrifen.core;
+
+public enum TkChannelEnum
+{
+    taobao,
+    jd,
+    dy,
+    wemeet,
+    bdpan,
+}
