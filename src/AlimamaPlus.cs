@@ -54,9 +54,10 @@ public class AlimamaPlus(TkPoolDTO account)
 
         var requester = string.IsNullOrEmpty(oaid) ? ip : oaid;
         var bucket = BitConverter.ToUInt32(MD5.HashData(Encoding.UTF8.GetBytes(requester))) % 100;
-        if (bucket >= percentage(config)) return false;
+        var limit = percentage(config);
+        if (bucket >= limit) return false;
 
-        errMsg = $"按比例放弃转链({bucket}<{percentage(config)})";
+        errMsg = $"按比例放弃转链({bucket}<{limit})";
         return true;
     }
 

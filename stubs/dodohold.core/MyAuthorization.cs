@@ -12,13 +12,10 @@ public interface IAuthorizationProvider
 
 public static class MyAuthorizationFactory
 {
-    public static List<IAuthorizationProvider> Providers { get; } = [];
-
     public static IAuthorizationProvider? Default { get; private set; }
 
     public static void Register(IAuthorizationProvider provider, bool isDefault)
     {
-        Providers.Add(provider);
         if (isDefault) Default = provider;
     }
 }
