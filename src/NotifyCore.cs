@@ -15,7 +15,7 @@ public class NotifyCore
     /// <summary>
     /// 推送到 Notify:Url
     /// </summary>
-    public static void Notify(NifyMessage message) => Post(AppSettings.Get("Notify:Url"), message);
+    public static void Notify(NotifyMessage message) => Post(AppSettings.Get("Notify:Url"), message);
 
     /// <summary>
     /// 推送到 Notify:AnPushUrl

@@ -73,10 +73,10 @@ public class PangolinPoolCore
         // 刷新账号缓存
         List(true);
         // 推送消息
-        var notifyMess = new NifyMessage
+        var notifyMess = new NotifyMessage
         {
             message = "【穿山甲:" + name + "】调用异常",
-            priority = NifyMessagePriority.High, //消息优先级
+            priority = NotifyMessagePriority.High, //消息优先级
             tags = ["red_circle"],
         };
         NotifyCore.Notify(notifyMess);

@@ -50,10 +50,10 @@ public class UnionParseCore
                 .Info(content)
                 .Info(ex.Message, ex.StackTrace)
                 .Save();
-            NotifyCore.Notify(new NifyMessage
+            NotifyCore.Notify(new NotifyMessage
             {
                 message = $"【转链异常Wemeet】\n{content}\n\n{ex.Message}\n{ex.StackTrace}",
-                priority = NifyMessagePriority.critical,
+                priority = NotifyMessagePriority.critical,
                 tags = ["red_circle"]
             });
 
@@ -102,10 +102,10 @@ public class UnionParseCore
                 .Info(content)
                 .Info(ex.Message, ex.StackTrace)
                 .Save();
-            NotifyCore.Notify(new NifyMessage
+            NotifyCore.Notify(new NotifyMessage
             {
                 message = $"【转链异常Pan】\n{content}\n\n{ex.Message}\n{ex.StackTrace}",
-                priority = NifyMessagePriority.critical,
+                priority = NotifyMessagePriority.critical,
                 tags = ["red_circle"]
             });
 
@@ -222,10 +222,10 @@ public class UnionParseCore
                 .Info(content)
                 .Info(ex.Message, ex.StackTrace)
                 .Save();
-            NotifyCore.Notify(new NifyMessage
+            NotifyCore.Notify(new NotifyMessage
             {
                 message = $"【转链异常TB】\n{content}\n\n{ex.Message}\n{ex.StackTrace}",
-                priority = NifyMessagePriority.critical,
+                priority = NotifyMessagePriority.critical,
                 tags = ["red_circle"]
             });
 
@@ -309,10 +309,10 @@ public class UnionParseCore
                 .Info(content)
                 .Info(ex.Message, ex.StackTrace)
                 .Save();
-            NotifyCore.Notify(new NifyMessage
+            NotifyCore.Notify(new NotifyMessage
             {
                 message = $"【转链异常JD】\n{content}\n\n{ex.Message}\n{ex.StackTrace}",
-                priority = NifyMessagePriority.critical,
+                priority = NotifyMessagePriority.critical,
                 tags = ["red_circle"]
             });
 
@@ -389,10 +389,10 @@ public class UnionParseCore
                 .Info(content)
                 .Info(ex.Message, ex.StackTrace)
                 .Save();
-            NotifyCore.Notify(new NifyMessage
+            NotifyCore.Notify(new NotifyMessage
             {
                 message = $"【转链异常DY】\n{content}\n\n{ex.Message}\n{ex.StackTrace}",
-                priority = NifyMessagePriority.critical,
+                priority = NotifyMessagePriority.critical,
                 tags = ["red_circle"]
             });
 

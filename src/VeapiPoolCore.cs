@@ -74,10 +74,10 @@ public class VeapiPoolCore
         // 刷新缓存
         List(true);
 
-        NotifyCore.Notify(new NifyMessage
+        NotifyCore.Notify(new NotifyMessage
         {
             message = $"【veapi:{name}】cookie 掉线",
-            priority = NifyMessagePriority.critical,
+            priority = NotifyMessagePriority.critical,
             tags = ["red_circle"]
         });
         NotifyCore.AnPushNotify("掉线", $"【veapi:{name}】cookie 掉线");

@@ -3,11 +3,11 @@ namespace obrifen.core;
 /// <summary>
 /// 推送消息
 /// </summary>
-public class NifyMessage
+public class NotifyMessage
 {
     public string message { get; set; } = string.Empty;
 
-    public NifyMessagePriority priority { get; set; } = NifyMessagePriority.High;
+    public NotifyMessagePriority priority { get; set; } = NotifyMessagePriority.High;
 
     public string[] tags { get; set; } = [];
 }
