@@ -14,9 +14,7 @@ namespace obrifen.core
             MyAuthorizationFactory.Register(new APIProvider(), true);
             RedisUtility.Init("Default");
 
-            var hold = new TimerScheduler.TaskContainers();
-            var _TimerScheduler = new TimerScheduler(hold);
-            _TimerScheduler.Start();
+            new TimerScheduler(new TimerScheduler.TaskContainers()).Start();
 
             return services;
         }
