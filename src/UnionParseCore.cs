@@ -69,7 +69,7 @@ public class UnionParseCore
             {
                 ret.success,
                 message = ret.message,
-                channel = ret?.channel.ToString(),
+                channel = ret.channel.ToString(),
                 shortLinkurl = ret.shortLinkurl,
                 deeplink_url = ret.deeplink_url,
             },
@@ -121,7 +121,7 @@ public class UnionParseCore
             {
                 ret.success,
                 message = ret.message,
-                channel = ret?.channel.ToString(),
+                channel = ret.channel.ToString(),
                 shortLinkurl = ret.shortLinkurl,
                 deeplink_url = ret.deeplink_url,
             },
@@ -152,7 +152,7 @@ public class UnionParseCore
                 return new(
                     new
                     {
-                        channel = ret?.channel.ToString(),
+                        channel = ret.channel.ToString(),
                         ret.success,
                         message = ret.message,
                         shortLinkurl = ret.shortLinkurl,
@@ -242,7 +242,7 @@ public class UnionParseCore
                 ret.success,
                 message = ret.message,
                 link_type = ret.link_type.ToString(),
-                channel = ret?.channel.ToString(),
+                channel = ret.channel.ToString(),
                 channel2 = ret.channel_type,
                 num_iid = ret.itemId,
                 title = ret.itemName,
@@ -329,7 +329,7 @@ public class UnionParseCore
                 ret.success,
                 message = ret.message,
                 link_type = ret.link_type.ToString(),
-                channel = ret?.channel.ToString(),
+                channel = ret.channel.ToString(),
                 channel2 = ret.channel_type,
                 itemId = ret.itemId,
                 shortLinkurl = ret.shortLinkurl,
@@ -409,9 +409,9 @@ public class UnionParseCore
                 ret.success,
                 message = ret.message,
                 link_type = ret.link_type.ToString(),
-                channel = ret?.channel.ToString(),
-                rawContent = ret?.rawContent.ToString(),
-                taoToken = ret?.taoToken.ToString(),
+                channel = ret.channel.ToString(),
+                rawContent = ret.rawContent,
+                taoToken = ret.taoToken,
                 channel2 = ret.channel_type,
                 title = ret.title,
                 shortLinkurl = ret.shortLinkurl,
