@@ -1,8 +1,6 @@
 using dodohold.core;
 using dodohold.core.DBContext;
 
-using System.Collections;
-
 namespace obrifen.core;
 
 public class VeapiPoolCore
@@ -41,10 +39,10 @@ public class VeapiPoolCore
             {
                 rs = new Table("veapi_pool")
                     .Where("status=@status", new { status = 1 })
-                    .Select<VeapiPoolDTO>(default);
+                    .Select<VeapiPoolDTO>();
                 if (rs == null) return null;
 
-                RedisHelper.Set(key, rs, 1 * 60 * 60 * 24 * 30);
+                RedisHelper.Set(key, rs, 60 * 60 * 24 * 30);
             }
         }
         _cached = rs;
